@@ -137,16 +137,14 @@ public class Bubble : LevelObject
 		_currentRotationSpeed = Mathf.Min(Mathf.Min(maxSpeed, rotationSpeedTargetSpeed), _currentRotationSpeed);
 		rotateAmount = _currentRotationSpeed * Mathf.Sign(diffAngle);
 		rotateAmount *= Time.deltaTime;
-		// When the step would overshoot the target, no rotation is applied that frame.
+		// When the step would overshoot the target, only the remaining angle is turned, so the
+		// doctor settles on it.
 		if ((rotateAmount < 0f && rotateAmount < diffAngle) ||
 		    (rotateAmount > 0f && rotateAmount > diffAngle))
 		{
 			rotateAmount = diffAngle;
 		}
-		else
-		{
-			_doctor.Rotate(rotateAmount, !RotationAllowed);
-		}
+		_doctor.Rotate(rotateAmount, !RotationAllowed);
 	}
 	
 	bool updateWallCorrection()

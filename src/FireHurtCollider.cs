@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FireHurtCollider : MonoBehaviour
+{
+	public void SetActive(bool on)
+	{
+		GetComponent<Collider>().enabled = on;
+	}
+}
