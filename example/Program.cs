@@ -94,6 +94,8 @@ bubble._isAffectedByGravity = true;
 Build.Run(5f);
 Debug.Log("gravity to the left: doctor turned to " + doctor.rotation.eulerAngles.z + ", hovering at " + doctor.localPosition + ", bubble velocity " + bubble.rigidbody.velocity);
 Physics.gravity = new Vector3(0f, -9.81f, 0f);
+Build.Run(5f);
+Debug.Log("gravity down again: doctor turned to " + doctor.rotation.eulerAngles.z);
 Treasure lost = Build.Treasure(Vector3.zero);
 Build.Touch(bubble, lost.gameObject);
 Host.Step(0.05f);
