@@ -16,22 +16,17 @@ public static class Build
 		return go;
 	}
 
-	public static T With<T>(GameObject go) where T : Component, new()
-	{
-		return go.AddComponent<T>();
-	}
-
 	public static EasySprite Sprite(GameObject go, string spriteName)
 	{
-		EasySprite sprite = With<EasySprite>(go);
+		EasySprite sprite = go.AddComponent<EasySprite>();
 		sprite._spriteName = spriteName;
 		return sprite;
 	}
 
 	public static PlaysSoundsAdvanced Sounds(GameObject go, params AudioClip[] clips)
 	{
-		PlaysSoundsAdvanced sounds = With<PlaysSoundsAdvanced>(go);
-		sounds._audioSource = With<AudioSource>(go);
+		PlaysSoundsAdvanced sounds = go.AddComponent<PlaysSoundsAdvanced>();
+		sounds._audioSource = go.AddComponent<AudioSource>();
 		sounds._audioClips = clips;
 		return sounds;
 	}
@@ -39,38 +34,38 @@ public static class Build
 	public static GameObject Body(string name, string tag, Vector3 position, Vector3 velocity)
 	{
 		GameObject go = Object(name, position, tag);
-		With<Collider>(go);
-		With<Rigidbody>(go).velocity = velocity;
+		go.AddComponent<Collider>();
+		go.AddComponent<Rigidbody>().velocity = velocity;
 		return go;
 	}
 
 	public static Camera Camera()
 	{
-		return With<Camera>(Object("Main Camera", new Vector3(0f, 0f, -10f), "MainCamera"));
+		return Object("Main Camera", new Vector3(0f, 0f, -10f), "MainCamera").AddComponent<Camera>();
 	}
 
 	public static FadingStickySprite Decal(Transform parent)
 	{
 		GameObject go = Object("Decal", Vector3.zero, "Untagged", parent);
-		With<EasySprite>(go);
-		return With<FadingStickySprite>(go);
+		go.AddComponent<EasySprite>();
+		return go.AddComponent<FadingStickySprite>();
 	}
 
 	static SpeeachBubble SpeechBubble(Transform parent)
 	{
 		GameObject go = Object(SpeeachBubble.NameOfTransform, Vector3.zero, "Untagged", parent);
 		Sprite(go, "speechBubble");
-		return With<SpeeachBubble>(go);
+		return go.AddComponent<SpeeachBubble>();
 	}
 
 	public static Damsel Damsel(Vector3 position)
 	{
 		GameObject go = Object("Damsel", position);
-		With<EasySprite>(go);
+		go.AddComponent<EasySprite>();
 		Sounds(go, new AudioClip("damsel_crushed1", 0.5f), new AudioClip("damsel_crushed2", 0.7f), new AudioClip("damsel_help", 1f));
-		With<Collider>(go);
+		go.AddComponent<Collider>();
 		SpeechBubble(go.transform);
-		Damsel damsel = With<Damsel>(go);
+		Damsel damsel = go.AddComponent<Damsel>();
 		damsel._damselSprites = DamselSprites;
 		return damsel;
 	}
@@ -78,17 +73,17 @@ public static class Build
 	public static Treasure Treasure(Vector3 position)
 	{
 		GameObject go = Object("Treasure", position, "Treasure");
-		With<Collider>(go);
-		return With<Treasure>(go);
+		go.AddComponent<Collider>();
+		return go.AddComponent<Treasure>();
 	}
 
 	public static Cage Cage(Vector3 position)
 	{
 		GameObject go = Object("Cage", position);
 		Sprite(go, "cage");
-		With<Collider>(go);
+		go.AddComponent<Collider>();
 		SpeechBubble(go.transform);
-		return With<Cage>(go);
+		return go.AddComponent<Cage>();
 	}
 
 	public static Fire Fire(Vector3 position)
@@ -96,12 +91,12 @@ public static class Build
 		GameObject go = Object("Fire", position);
 		Sounds(go, new AudioClip("fire_extinguished", 1.5f));
 		GameObject flames = Object("Flames", new Vector3(0f, 0.5f, 0f), "Untagged", go.transform);
-		With<ObjectCache>(flames)._numberOfSlots = 3;
-		Fire fire = With<Fire>(go);
-		fire._fireEmitter = With<CachedParticleEmitter>(flames);
+		flames.AddComponent<ObjectCache>()._numberOfSlots = 3;
+		Fire fire = go.AddComponent<Fire>();
+		fire._fireEmitter = flames.AddComponent<CachedParticleEmitter>();
 		GameObject hurt = Object("Hurt collider", Vector3.zero, "Untagged", go.transform);
-		With<FireHurtCollider>(hurt);
-		With<Collider>(hurt);
+		hurt.AddComponent<FireHurtCollider>();
+		hurt.AddComponent<Collider>();
 		return fire;
 	}
 
@@ -112,32 +107,32 @@ public static class Build
 	{
 		GameObject go = Object("Bubble", position);
 		go.transform.localScale = new Vector3(scale, scale, 1f);
-		With<Rigidbody>(go);
-		With<Collider>(go);
-		With<AudioSource>(go).clip = new AudioClip("bubble_wall", 0.3f);
-		With<PlaysSounds>(go);
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<Collider>();
+		go.AddComponent<AudioSource>().clip = new AudioClip("bubble_wall", 0.3f);
+		go.AddComponent<PlaysSounds>();
 		Sprite(Object("WholeBubble", Vector3.zero, "Untagged", go.transform), "bubble");
 		Sprite(Object("BurstBubble", Vector3.zero, "Untagged", go.transform), "bubbleBurst");
 		GameObject smear = Object("SmearParticleSystem", Vector3.zero, "Untagged", go.transform);
-		With<ObjectCache>(smear)._numberOfSlots = 6;
-		With<CachedParticleEmitter>(smear);
+		smear.AddComponent<ObjectCache>()._numberOfSlots = 6;
+		smear.AddComponent<CachedParticleEmitter>();
 
 		GameObject doctor = Object("Doctor", Vector3.zero, "Untagged", go.transform);
 		Sprite(doctor, "drBubble")._drawLayer = 2;
-		AudioSource helicopter = With<AudioSource>(doctor);
+		AudioSource helicopter = doctor.AddComponent<AudioSource>();
 		helicopter.clip = new AudioClip("drBubble_helicopter", 1f);
 		helicopter.loop = true;
 		helicopter.Play();
-		With<PlaysSounds>(doctor);
+		doctor.AddComponent<PlaysSounds>();
 		Sounds(doctor, new AudioClip("drBubble_hurt1", 0.5f), new AudioClip("drBubble_death1", 2f),
 		       new AudioClip(withLaughs ? "drBubble_laugh1" : "drBubble_hiccup1", 1.2f));
-		DoctorInBubble drBubble = With<DoctorInBubble>(doctor);
+		DoctorInBubble drBubble = doctor.AddComponent<DoctorInBubble>();
 		drBubble._startEscapeVelocity = 1f;
 		drBubble._hoverHeight = 0.1f;
 		drBubble._hoverTimeScale = 0.5f;
 		drBubble._pauseBeforeEscape = 2f;
 
-		Bubble bubble = With<Bubble>(go);
+		Bubble bubble = go.AddComponent<Bubble>();
 		bubble._doctor = drBubble;
 		bubble._wallCorrectionForce = 1f;
 		return bubble;
@@ -147,7 +142,7 @@ public static class Build
 	{
 		GameObject go = Object("Shop", Vector3.zero);
 		Object("Shop items", Vector3.zero, "Untagged", go.transform);
-		return With<ShopMenu>(go);
+		return go.AddComponent<ShopMenu>();
 	}
 
 	public static BuyCoinsMenu BuyCoinsMenu(ShopMenu shop, params GameObject[] hiddenOnShow)
@@ -155,7 +150,7 @@ public static class Build
 		GameObject go = Object("BuyCoinsMenu", Vector3.zero);
 		Sprite(Object("Small pack button", Vector3.zero, "Untagged", go.transform), "buttonSmall")._drawLayer = 5;
 		Sprite(Object("Big pack button", Vector3.zero, "Untagged", go.transform), "buttonBig")._drawLayer = 3;
-		BuyCoinsMenu menu = With<BuyCoinsMenu>(go);
+		BuyCoinsMenu menu = go.AddComponent<BuyCoinsMenu>();
 		menu._shopMenu = shop;
 		menu._gameObjectsToDeActivateOnShow = hiddenOnShow;
 		return menu;

@@ -30,9 +30,9 @@ public class BubbleTests : SceneTest
 	public void ThreeLaserHitsBurstTheBubbleAndTheDoctorEscapes()
 	{
 		GameObject laser = Build.Object("Laser", new Vector3(-3f, 0f, 0f));
-		LaserReceiver receiver = Build.With<LaserReceiver>(laser);
+		LaserReceiver receiver = laser.AddComponent<LaserReceiver>();
 		GameObject beam = Build.Object("Beam", Vector3.zero, "LaserBeam", laser.transform);
-		Build.With<Collider>(beam);
+		beam.AddComponent<Collider>();
 		Host.Step(0.05f);
 		_bubble.rigidbody.velocity = new Vector3(1f, 0f, 0f);
 		float beaten = PlayerPrefs.GetFloat("grp.beatDrBubbleOnce", 0f);
@@ -74,8 +74,8 @@ public class BubbleTests : SceneTest
 	[Fact]
 	public void NearWallPushesTheBubbleAwayOnceASecond()
 	{
-		Build.With<Collider>(Build.Object("Wall", new Vector3(1.9f, 0f, 0f)));
-		Build.With<Collider>(Build.Object("Far wall", new Vector3(-3f, 0f, 0f)));
+		Build.Object("Wall", new Vector3(1.9f, 0f, 0f)).AddComponent<Collider>();
+		Build.Object("Far wall", new Vector3(-3f, 0f, 0f)).AddComponent<Collider>();
 		Build.Run(0.95f);
 		Assert.Equal(Vector3.zero, _bubble.rigidbody.velocity);
 		Build.Run(0.1f);

@@ -24,7 +24,7 @@ public class DamselTests : SceneTest
 	public void RescuedDamselHandsOverHerTreasureAndGoes()
 	{
 		GameObject holder = Build.Object("Holder", new Vector3(1f, 0f, 0f));
-		Build.With<Collider>(holder);
+		holder.AddComponent<Collider>();
 		Damsel damsel = Build.Damsel(new Vector3(1f, 0f, 0f));
 		damsel.transform.parent = holder.transform;
 		Treasure treasure = Build.Treasure(new Vector3(0f, 1f, 0f));
