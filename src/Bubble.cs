@@ -210,6 +210,11 @@ public class Bubble : LevelObject
 	
 	private void hurt(Vector3 hurterPosition)
 	{
+		// A burst bubble takes no more hits.
+		if (_health <= 0)
+		{
+			return;
+		}
 		_health--;
 		bool died = false;
 		if (_health <= 0)

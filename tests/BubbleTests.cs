@@ -57,6 +57,8 @@ public class BubbleTests : SceneTest
 		Assert.Equal("outro", DoctorSprite.animation);
 		Assert.False(Doctor.GetComponent<AudioSource>().isPlaying);
 		Assert.Equal("drBubble_death1", _bubble._doctor.GetComponent<PlaysSoundsAdvanced>()._audioSource.clip.name);
+		Build.Touch(_bubble, beam);
+		Assert.Equal(3, _hurts.Count);
 		Assert.Equal(beaten + 1f, PlayerPrefs.GetFloat("grp.beatDrBubbleOnce", 0f));
 		Physics.gravity = new Vector3(-9.81f, 0f, 0f);
 		_bubble._isAffectedByGravity = true;
