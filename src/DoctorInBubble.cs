@@ -14,7 +14,7 @@ public class DoctorInBubble : MonoBehaviour
 	Transform _transform = null;
 	PlaysSoundsAdvanced _soundPlayer = null;
 	PlaysSounds _helicopterLoopSound = null;
-	bool _hoverIsAcitve = true;
+	bool _hoverIsActive = true;
 	bool _isDead = false;
 	bool _isDying = false;
 	float _hoverTimer = 0f;
@@ -179,12 +179,12 @@ public class DoctorInBubble : MonoBehaviour
 
 	public void StartHovering()
 	{
-		_hoverIsAcitve = true;
+		_hoverIsActive = true;
 	}
 	
 	public void PauseHover()
 	{
-		_hoverIsAcitve = false;
+		_hoverIsActive = false;
 	}
 	
 	public void Rotate(float rotationAngle, bool skipRotation = false)
@@ -206,7 +206,7 @@ public class DoctorInBubble : MonoBehaviour
 
 	void updateHover()
 	{
-		if (_hoverIsAcitve)
+		if (_hoverIsActive)
 		{
 			// Phase wraps in 0..1; position is set along gravity and not added, so any earlier
 			// offset is replaced.
