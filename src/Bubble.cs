@@ -226,7 +226,7 @@ public class Bubble : LevelObject
 		else
 		{
 			//for stopping bubble rolling directly afterwards
-			Vector2 normalizedVelocityBubble = (Vector2)(-rigidbody.velocity.normalized);
+			Vector2 normalizedVelocityBubble = -rigidbody.velocity.normalized;
 			rigidbody.AddForce(normalizedVelocityBubble * 2f, ForceMode.Impulse);
 
 			_doctor.hurt();

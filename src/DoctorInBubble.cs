@@ -211,9 +211,7 @@ public class DoctorInBubble : MonoBehaviour
 			// Phase wraps in 0..1; position is set along gravity and not added, so any earlier
 			// offset is replaced.
 			_hoverTimer = (_hoverTimer + Time.deltaTime * _hoverTimeScale) % 1f;
-			Vector3 pos = _transform.localPosition;
-			pos = Physics.gravity.normalized * (SinusLookup.getSinus(_hoverTimer) * _hoverHeight);
-			_transform.localPosition = pos;
+			_transform.localPosition = Physics.gravity.normalized * (SinusLookup.getSinus(_hoverTimer) * _hoverHeight);
 		}
 	}
 	
