@@ -54,9 +54,9 @@ public class Bubble : LevelObject
 
 		// Forces a uniform scale from x, so the vertical wall ray length (scale.y * 0.75) matches
 		// the horizontal one.
-		Vector3 temp = _transform.localScale;
-		temp.y = temp.x;
-		_transform.localScale = temp;
+		Vector3 scale = _transform.localScale;
+		scale.y = scale.x;
+		_transform.localScale = scale;
 
 		// Gravity power is kept in 0..1, so a value of 2 in the inspector acts as 1.
 		_gravityPower = Mathf.Clamp01(_gravityPower);
@@ -252,23 +252,23 @@ public class Bubble : LevelObject
 	{
 		// Smears are placed from 0.7 to 1.7 radii out along a random vector in the unit square, so
 		// corners reach about 1.41 times that.
-		float _radius = (_bubbleSprite.sprite.width / 2.0f);
+		float radius = (_bubbleSprite.sprite.width / 2.0f);
 		// One smear per slot in the emitter's ObjectCache, so the cache is never asked for more
 		// than it holds.
 		for (int i = 0; i < _numSmearsMax; i++)
 		{
 			float xx = Random.Range(-1f, 1f);
 			float yy = Random.Range(-1f, 1f);
-			float power = _radius * Random.Range(0.7f, 1.7f);
+			float power = radius * Random.Range(0.7f, 1.7f);
 			CreateSmear(new Vector2(xx, yy), power);
 		}
 	}
 	
 	private void CreateSmear(Vector2  hitDirection, float force)
 	{
-		Vector3 temp = new Vector3(hitDirection.x, hitDirection.y, 0);
+		Vector3 direction = new Vector3(hitDirection.x, hitDirection.y, 0);
 		Quaternion rot = Quaternion.Euler(0, 0, Mathf.Atan2(hitDirection.y, hitDirection.x) * Mathf.Rad2Deg);
-		_smearEffect.emit(this.transform.position + (temp * force), rot);
+		_smearEffect.emit(this.transform.position + (direction * force), rot);
 		
 	}
 	

@@ -77,12 +77,12 @@ public class Fire : MonoBehaviour
 			Messenger<Fire>.Broadcast("FIRE_EXTINGUISHED_EVENT", this);
 			_isKilled = true;
 			_fireEmitter.gameObject.SetActiveRecursively(false);
-			ObjectCache OC = _fireEmitter.GetComponent<ObjectCache>();
-			if (OC != null)
+			ObjectCache objectCache = _fireEmitter.GetComponent<ObjectCache>();
+			if (objectCache != null)
 			{
 				// Releases the emitter's cached objects by hand, as the emitter object is only
 				// deactivated.
-				OC.OnDestroy();
+				objectCache.OnDestroy();
 			}
 			if (_fireHurtCollider != null)
 			{
