@@ -51,7 +51,7 @@ public class FadingStickySprite : MonoBehaviour
 	private void Update ()
 	{
 		// A decal whose parent is gone is removed at once.
-		if ((transform.parent) == null)
+		if (transform.parent == null)
 		{
 			_sprite.setShowing(false);
 			Destroy(_sprite);
