@@ -6,10 +6,6 @@ public class BuyCoinsMenu : MonoBehaviour {
 
     public ShopMenu _shopMenu;
 
-    public BuyCoinsMenu () {
-    
-    }
-
     void Start () {
         // The menu starts hidden until Show is called.
         gameObject.SetActiveRecursively(false);
