@@ -14,7 +14,7 @@ public class GeneratedLevelCollectionHelper {
         int i = -1;
         if (GeneratedLevelCollectionXml._files != null && GeneratedLevelCollectionXml._files.Length > 0) {
             for(int j = 0; j < GeneratedLevelCollectionXml._files.Length; j++) {
-                // An ordinal compare, so "Floor1" does not match "floor1".
+                // A case-sensitive compare, so "Floor1" does not match "floor1".
                 if (string.Compare(GeneratedLevelCollectionXml._files[j], filename) == 0) {
                     i = j;
                     break;
